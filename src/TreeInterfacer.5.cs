@@ -106,9 +106,10 @@ namespace EvnoMex
         /// <summary>
         /// Converts between metric and imperial (codes 0-2 multiply metric to feet-based units for
         /// display, 3-5 divide back) and then rounds; when _metric is set only the rounding
-        /// applies. Any other unit code leaves the value unconverted but still rounded.
+        /// applies. Any other unit code leaves the value unconverted but still rounded; without a code
+        /// the value is a length (code 0).
         /// </summary>
-        private double UnitConversion(double value, byte unit)
+        private double UnitConversion(double value, byte unit = 0)
         {
             switch (unit)
             {
