@@ -995,7 +995,7 @@ namespace EvnoMex
                 {
                     submergence.Nodes.Add(make_TreeNode("Contraction Loss: " + member.submergenceCoefDeckContLoss,
                             lfPrefix + "--submergencecontloss", _equals));
-                    submergence.Nodes.Add(make_TreeNode("Expansion Loss: " + member.submergenceCoefDeckContLoss,
+                    submergence.Nodes.Add(make_TreeNode("Expansion Loss: " + member.submergenceCoefDeckExpLoss,
                             lfPrefix + "--submergenceexploss", _equals));
                 }
                 topTree.Nodes.Add(submergence);

@@ -548,9 +548,8 @@ nParent.Nodes.Add(opf);
 
 //Write the ONF table
 TreeNode onf = make_TreeNode("Orifice Negative Flow Coeff", memberName + "--ONF",_equals);
-foreach(double[] opfr in member.OPF ){
+foreach(double[] opfr in member.ONF ){
 
-// Entries here are read from OPF and keyed with "--ONF".
 onf.Nodes.Add(make_TreeNode("y/D = " + opfr[0] +
                             ":| Coefficient: " + opfr[1],
                             "(ND) (D5) " + memberName + "--ONF !" + 
