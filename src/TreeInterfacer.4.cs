@@ -23,7 +23,7 @@ namespace EvnoMex
           string prefix2 = "| " + member.branchName + "##" + member.label + "--" + Math.Round(branchChainage, _ChainRound);
 
           pump.Nodes.Add(make_TreeNode("Label: " + member.label, prefix2 + "--Label", _equals));
-          pump.Nodes.Add(make_TreeNode("Topo ID: (DT)" + member.topoId, prefix2 + "--TopoID", _equals));
+          pump.Nodes.Add(make_TreeNode("Topo ID: " + member.topoId, "(DT)" + prefix2 + "--TopoID", _equals));
 
           //Structure type
 
@@ -677,13 +677,15 @@ namespace EvnoMex
       }
 
       /// <summary>
-      /// Returns a branch child whose range contains chainage1 to chainage2 after rounding, or one
-      /// lying strictly inside that span at both ends; missing entries on the branch are returned
-      /// without a range check.
+      /// Returns a branch child whose range contains the converted chainage1 to chainage2 after
+      /// rounding, or one lying strictly inside that span at both ends; missing entries on the
+      /// branch are returned without a range check.
       /// </summary>
       TreeNode findBranch(TreeNode root, string target, double chainage1, double chainage2)
       {
           string targetbranch;
+          chainage1 = UnitConversion(chainage1, 0);
+          chainage2 = UnitConversion(chainage2, 0);
           foreach (TreeNode node in root.Nodes)
           {
               targetbranch = node.Name.Substring(node.Name.IndexOf("|") + 1, node.Name.IndexOf("!") - node.Name.IndexOf("|") - 1);
