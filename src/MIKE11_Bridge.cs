@@ -55,7 +55,7 @@ namespace EvnoMex
         public double lossFHWA_PierBp, lossFHWA_ResistValue, lossFHWA_Skew;
 
         public bool lossUSBPR_Baco, lossUSBPR_Velo, lossUSBPR_Skew, lossUSBPR_Eccen, lossUSBPR_Pier;
-        public int lossUSBPR_OpenType, lossUSBPR_PierType, lossUSBPR_ResistType;
+        public int lossUSBPR_OpenType, lossUSBPR_DisCoef, lossUSBPR_PierType, lossUSBPR_ResistType;
         public double lossUSBPR_SkewAngle, lossUSBPR_PierBp, lossUSBPR_ResistValue, lossUSBPR_ContLoss, lossUSBPR_ExpLoss;
 
         public double geoBiery_LevelBottom, geoBiery_LevelTop, geoBiery_OpenWidth, geoBiery_Radius;

@@ -759,8 +759,8 @@ namespace EvnoMex
                 if (member.type == 1)
                 {
                     TreeNode LFOC = make_TreeNode("Opening/Contraction ratio", lfPrefix + "--OCR", _equals);
-                    // The label is picked by whether lossFHWA_DisCoef is 0.
-                    LFOC.Nodes.Add(make_TreeNode("Ratio: " + (member.lossFHWA_DisCoef == 0 ? "opening (M)" :
+                    // The label is picked by whether lossUSBPR_DisCoef is 0.
+                    LFOC.Nodes.Add(make_TreeNode("Ratio: " + (member.lossUSBPR_DisCoef == 0 ? "opening (M)" :
                         "contraction (m = (1-M))"), lfPrefix + "--OCRratio", _equals));
                     LfTree.Nodes.Add(LFOC);
                 }

@@ -920,18 +920,15 @@ namespace EvnoMex
                             {
                                 for (int i = 0; i < member.tarSUMD[iii].Length; i++)
                                 {
-                                    // The label and node names use the statement index iii rather
-                                    // than i, so every target summation in one statement gets the
-                                    // same text and name.
-                                    TreeNode sum = this.make_TreeNode("Target Summation " + (iii + 1),
-                                                                        subNodeLocation + "--tarsumdata " + iii,
+                                    TreeNode sum = this.make_TreeNode("Target Summation " + (i + 1),
+                                                                        subNodeLocation + "--tarsumdata " + i,
                                                                         _equals);
                                     sum.Nodes.Add(this.make_TreeNode("Factor: " + member.tarSUMD[iii][i][0],
-                                                                        "(D1)" + subNodeLocation + "--tarsumfactor " + iii,
+                                                                        "(D1)" + subNodeLocation + "--tarsumfactor " + i,
                                                                         _equals));
                                     String[] stype = { "Discharge in grid point", "Structure Discharge", "Q upstream", "Q downstream", "This Gate Q Structure", "Q(t)" };
                                     sum.Nodes.Add(this.make_TreeNode("Type: " + stype[Convert.ToInt32(member.tarSUMD[iii][i][1])],
-                                                                        subNodeLocation + "--tarsumtype " + iii,
+                                                                        subNodeLocation + "--tarsumtype " + i,
                                                                         _equals));
                                     //Types 2,3,4 is upstream, downstream and this gate - so no branch names or chainages necessary
                                     //types 1,2 is discharge from grid point and structure Q - need branch name, chainages and possibly structure names
@@ -947,25 +944,25 @@ namespace EvnoMex
                                         case 0:  // Q in grid
                                         case 1:  // Qstrucutre
                                             sum.Nodes.Add(this.make_TreeNode("Branch: " + member.tarSUMS[iii][i][2],
-                                                                                subNodeLocation + "--tarsumbr " + iii,
+                                                                                subNodeLocation + "--tarsumbr " + i,
                                                                                 _equals));
                                             sum.Nodes.Add(this.make_TreeNode("Chainage: " + UnitConversion(member.tarSUMD[iii][i][3], 0),
-                                                                                "(D1)" + subNodeLocation + "--tarsumch " + iii,
+                                                                                "(D1)" + subNodeLocation + "--tarsumch " + i,
                                                                                 _equals));
                                             if (Convert.ToInt32(member.tarSUMD[iii][i][1]) == 1) // if it is a structure name as well
                                                 sum.Nodes.Add(this.make_TreeNode("Structure Name: " + member.tarSUMS[iii][i][4],
-                                                                                    subNodeLocation + "--tarsumstructname " + iii,
+                                                                                    subNodeLocation + "--tarsumstructname " + i,
                                                                                     _equals));
                                             break;
                                         case 5:  // ts
                                             sum.Nodes.Add(this.make_TreeNode("Time Series File: " + member.tarSUMS[iii][i][5],
-                                                                                subNodeLocation + "--tarsumtsf " + iii,
+                                                                                subNodeLocation + "--tarsumtsf " + i,
                                                                                 _equals));
                                             sum.Nodes.Add(this.make_TreeNode("Time Series Item: " + member.tarSUMS[iii][i][6],
-                                                                                subNodeLocation + "--tarsumtsi " + iii,
+                                                                                subNodeLocation + "--tarsumtsi " + i,
                                                                                 _equals));
                                             sum.Nodes.Add(this.make_TreeNode("Phase Shift: " + member.tarSUMD[iii][i][8],
-                                                                                "(D1)" + subNodeLocation + "--tarsumps " + iii,
+                                                                                "(D1)" + subNodeLocation + "--tarsumps " + i,
                                                                                 _equals));
                                             break;
                                     }
@@ -1267,8 +1264,6 @@ namespace EvnoMex
                     else if (type23 == 2)
                     {
                         //time series....
-                        for (int i = 1; i < 8; i++)
-                        {
                             msg2 = "Time Series File: " + member.scaleS[iii][8] + "|--SclTSF ";
                             SD.Nodes.Add(make_TreeNode(msg2.Substring(0, msg2.IndexOf("|")),
                                                             subNodeLocation + msg2.Substring(msg2.IndexOf("|") + 1) + iii,
@@ -1282,7 +1277,6 @@ namespace EvnoMex
                             SD.Nodes.Add(make_TreeNode(msg2.Substring(0, msg2.IndexOf("|")),
                                                             "(D1) " + subNodeLocation + msg2.Substring(msg2.IndexOf("|") + 1) + iii,
                                                             _equals));
-                        }
                         logicalstatement.Nodes.Add(SD);
                     }
                     newNode.Nodes.Add(logicalstatement);
