@@ -24,11 +24,6 @@ namespace EvnoMex.DataStruct
             return (T)Convert.ChangeType(Values[i], typeof(T), CultureInfo.InvariantCulture);
         }
 
-        public T[] All<T>()
-        {
-            return Enumerable.Range(0, Values.Length).Select(Get<T>).ToArray();
-        }
-
         /// <summary>The numbers of the line by position; a string leaves 0 in its place.</summary>
         public double[] D()
         {
