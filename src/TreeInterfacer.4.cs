@@ -346,7 +346,7 @@ namespace EvnoMex
                      node.Name = "(EX)" + node.Name;
                      return node;
                  }
-                 else if(currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && Math.Abs(targetcham - currentcham) <= _ChainTolerance && currentlabel.Equals(targetlabel, StringComparison.InvariantCultureIgnoreCase)
+                 else if(currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && Math.Abs(targetcham - currentcham) <= _ChainTolerance
                  && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
                  {//check chainage
                      node.Name = "(EX2)"+node.Name;

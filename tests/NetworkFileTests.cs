@@ -121,5 +121,15 @@ namespace EvnoMex.Tests
             Assert.Equal("Topo ID: T2020", ti.write_MIKE11_Pump_to_Tree(root, file.pA[1], "").Nodes[1].Text);
             Assert.NotNull(TreeSearch.Find(ti.write_MIKE11_Bridge_to_Tree(root, file.bA[2], "").Nodes, "Ratio: contraction (m = (1-M))"));
         }
+
+        [Fact]
+        public void AChainageExceptionFindsARenamedItemAtTheSameChainage()
+        {
+            TreeInterfacer ti = TreeSearch.NewInterfacer();
+            TreeNode c1 = ti.write_MIKE11_Culvert_to_Tree(new TreeNode(), file.cA[0], "");
+            TreeNode edited = new TreeNode();
+            TreeNode c1a = ti.write_MIKE11_Culvert_to_Tree(edited, new MIKE11_NWK_file("river_edited.nwk11").cA[0], "");
+            Assert.Same(c1a, ti.recFindNode(edited, "(EX2)" + c1.Name, false));
+        }
     }
 }
