@@ -156,9 +156,7 @@ namespace EvnoMex
             }
             else if (member.Param_GateType == 4) // it's a sluice gate
             {
-                // Unlike gateHeight above, this height is shown without unit conversion even
-                // though the name is tagged (D1).
-                newNode.Nodes.Add(make_TreeNode("Gate Height: " + member.Param_GateHeight + "" ,"(D1)" + subNodeLocation + "--Gate Height", _equals));
+                newNode.Nodes.Add(make_TreeNode("Gate Height: " + UnitConversion(member.Param_GateHeight, 0) + "" ,"(D1)" + subNodeLocation + "--Gate Height", _equals));
 
                 TreeNode sluiceFormula = make_TreeNode("Sluice Formula Parameters", subNodeLocation + "--Sluice Params", _equals);
                 // There are 13 labels, and the loop below runs to a fixed 13, so kissimeeGateParam

@@ -68,10 +68,10 @@ namespace EvnoMex
                     temp = recFindNode(Resv, "(D2)" + designation + "--CoordXY", false).Text;
                     coordXY = new double[2];
                     // Parses "X: a,Y: b": the X value starts two characters after the first ':'
-                    // and ends at the first ','; this relies on the exact layout written by
-                    // ReservoirNode.
+                    // and ends at the first ',', the Y value starts four after that ','; this
+                    // relies on the exact layout written by ReservoirNode.
                     coordXY[0] = UnitConversion(Convert.ToDouble(temp.Substring(temp.IndexOf(":") + 2, temp.IndexOf(",") - (temp.IndexOf(":") + 2))), 3);
-                    coordXY[1] = UnitConversion(Convert.ToDouble(temp.Substring(temp.IndexOf(",") + 2)), 3);
+                    coordXY[1] = UnitConversion(Convert.ToDouble(temp.Substring(temp.IndexOf(",") + 4)), 3);
                 }
                 else
                     coordXY = new double[2];
@@ -139,13 +139,13 @@ namespace EvnoMex
             if (strValue.Contains("."))
             {
                 // Keeps about nine significant characters: with "12.345678901" the point is at
-                // index 2, so up to 7 decimals are kept.
-                psnDecs = 9 - strValue.IndexOf(".");
-                // For long strings, rounding is cut at the first '9' among the kept decimals,
-                // which trims float noise such as "...4999999" left by conversion; a first decimal
-                // of 9 yields 0 decimals.
+                // index 2, so up to 7 decimals are kept; a billion or more keeps none.
+                psnDecs = Math.Max(0, 9 - strValue.IndexOf("."));
+                // For long strings, rounding is cut before a run of '9's that ends the kept
+                // decimals, which trims float noise such as "...4999999" left by conversion; kept
+                // decimals that are all 9 yield 0 decimals.
                 if (strValue.Length > 10)
-                    psnDecs = strValue.Substring(strValue.IndexOf(".") + 1, psnDecs).Contains("9") ? strValue.Substring(strValue.IndexOf(".") + 1, psnDecs).IndexOf("9") : psnDecs;
+                    psnDecs = strValue.Substring(strValue.IndexOf(".") + 1, psnDecs).TrimEnd('9').Length;
             }
             else
                 psnDecs = 0;

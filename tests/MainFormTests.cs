@@ -63,7 +63,8 @@ namespace EvnoMex.Tests
             foreach (MyTreeView tree in form.trees)
             {
                 TreeNode river = tree.Nodes[0].Nodes[0];
-                Assert.Equal("RIVER (3280.84 / 19685.04)", river.Text);
+                // A genuine 9 among the decimals does not cut the rounding.
+                Assert.Equal("RIVER (3280.8399 / 19685.0394)", river.Text);
                 Assert.Contains("MIKESHE Links: (1)", Texts(river));
                 Assert.Contains("Grid Points: (1)", Texts(river));
                 Assert.Null(Find(tree.Nodes, "RIVER (Missing Entry)"));

@@ -123,6 +123,19 @@ namespace EvnoMex.Tests
         }
 
         [Fact]
+        public void ImperialUnitsConvertTheSluiceGateHeightAndLargeVolumes()
+        {
+            TreeInterfacer ti = TreeSearch.NewInterfacer();
+            ti.setMetric(false);
+            TreeNode root = new TreeNode();
+            Assert.NotNull(TreeSearch.Find(ti.write_MIKE11_Control_Struct_to_Tree(root, file.csA[3], "").Nodes, "Gate Height: 8.20209974"));
+
+            // 30 million cubic metres are over a billion cubic feet.
+            file.wA[1].elevationData[2][1] = 3e7;
+            Assert.NotNull(TreeSearch.Find(ti.write_MIKE11_Weir_to_Tree(root, file.wA[1], "").Nodes, "Elevation: 13.1233596,Volume: 1059439997"));
+        }
+
+        [Fact]
         public void AChainageExceptionFindsARenamedItemAtTheSameChainage()
         {
             TreeInterfacer ti = TreeSearch.NewInterfacer();
