@@ -676,8 +676,8 @@ namespace EvnoMex
 
                 // The label is picked by whether DisCoef is 0; any other value shows the second
                 // text.
-                LfTree.Nodes.Add(make_TreeNode("Ratio: " + (member.lossFHWA_DisCoef == 0 ? "contraction (m = (1-M))" :
-                        "opening (M)"), lfPrefix + "--Ratio", _equals));
+                LfTree.Nodes.Add(make_TreeNode("Ratio: " + (member.lossFHWA_DisCoef == 0 ? "opening (M)" :
+                        "contraction (m = (1-M))"), lfPrefix + "--Ratio", _equals));
 
                 topTree.Nodes.Add(LfTree);
             }
