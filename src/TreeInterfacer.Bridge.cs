@@ -1,8 +1,4 @@
 using System;
-
-using EvnoMex;
-
-using EvnoMex.DataStruct;
 using System.Windows.Forms;
 
 namespace EvnoMex

@@ -1,8 +1,5 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
-using System.IO;
-using Microsoft.Win32;
 
 namespace EvnoMex
 {

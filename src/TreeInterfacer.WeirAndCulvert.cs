@@ -1,15 +1,11 @@
-using System; using System.Collections.Generic; using System.Windows.Forms; using System.Drawing; using System.Diagnostics; using System.Threading; 
-namespace EvnoMex{ internal partial class TreeInterfacer{
-     //This class has methods to write to a treeview
+using System;
+using System.Windows.Forms;
 
-     
-//==============================================================================
-//Treeview methods   
-//==============================================================================
-
-//Basically have to just write all the methods to convert all types of 
-//Mike NWK objects to a Tree. 
-
+namespace EvnoMex
+{
+    internal partial class TreeInterfacer
+    {
+        //This class has methods to write to a treeview
 
 public TreeNode write_MIKE11_Weir_to_Tree( TreeNode Parent, MIKE11_Weir member, string prefix){
     
@@ -566,16 +562,5 @@ Parent.Nodes.Add(nParent);
   // nParent is returned so the caller can add further children beneath it.
   return(nParent);
 }
-
-
-//==============================================================================
-//End of Treeview methods   
-//==============================================================================
-
-
-
-
-
-//==============================================================================
-//End of class
-}}
+    }
+}
