@@ -153,16 +153,16 @@ namespace EvnoMex
             }
             else if (member.Param_GateType == 4) // it's a sluice gate
             {
-                newNode.Nodes.Add(make_TreeNode("Gate Height: " + UnitConversion(member.Param_GateHeight, 0) + "" ,"(D1)" + subNodeLocation + "--Gate Height", _equals));
+                newNode.Nodes.Add(make_TreeNode("Gate Height: " + UnitConversion(member.Param_GateHeight, 0), "(D1)" + subNodeLocation + "--Gate Height", _equals));
 
                 TreeNode sluiceFormula = make_TreeNode("Sluice Formula Parameters", subNodeLocation + "--Sluice Params", _equals);
-                // There are 13 labels, and the loop below runs to a fixed 13, so kissimeeGateParam
+                // There are 13 labels, and the loop below runs over them, so kissimeeGateParam
                 // must hold at least 13 values.
                 String[] kiss = { "CS when h/G0 >= High Limit: ", "CF when h/G0 >= High Limit: ", "US when h/G0 >= High Limit: ", 
                                     "CS when h/G0 >= Low Limit: ", "CF when h/G0 >= Low Limit: ", "US when h/G0 >= Low Limit: ", 
                                     "CS Coef. a: ", "CF Coef. a: ", "US Coef. a: ", "UF Coef. a: ",
                                     "CS EXP. b: ", "CF EXP. b: ", "US EXP. b: " };
-                for (int iii = 0; iii < 13; iii++)
+                for (int iii = 0; iii < kiss.Length; iii++)
                 {
                     // The name uses "  Sluice " with two spaces and no "--" separator, unlike
                     // every other child name.
@@ -228,21 +228,21 @@ namespace EvnoMex
                                 // This table differs from the target and scaling tables below,
                                 // which leave out the time entries. The same number therefore
                                 // means different things in control type and target type.
-                                String[] calcit = { "H", "dH", "Q", "dQ", "abs(Q)", "Q Structure", "Sum Q", "V", "Gate Level",
+                                String[] controlTypes = { "H", "dH", "Q", "dQ", "abs(Q)", "Q Structure", "Sum Q", "V", "Gate Level",
                                                     "Acc. Vol", "Time", "Minute of Hour", "Hour of Day", "Day of Week",  "Day of Month",
                                                     "Month of Year", "Year", "Time After Start", "Concentration", "Hups", "Hdws", "Qups", "Qdws",
                                                     "Vol", "Vol Ups", "Vol Dws", "Branch Vol", "Depth", "Area", "Depth Ups", "Depth Dws", 
                                                     "Area Ups", "Area Dws", "This Gate dH", "This Gate Q Structure", "This Gate Gate Level", "Day of Year"};
-                                x += calcit[Convert.ToInt32(member.LS_param[iii][job])] + "|--ContMode ";
+                                x += controlTypes[Convert.ToInt32(member.LS_param[iii][job])] + "|--ContMode ";
                                 break;
                             case 3: //target type string
                                 x = "Target Type: ";
-                                String[] PC = { "H", "dH", "Q", "dQ", "abs(Q)", "Q Structure", "Sum Q", "V", "Gate Level",
+                                String[] targetTypes = { "H", "dH", "Q", "dQ", "abs(Q)", "Q Structure", "Sum Q", "V", "Gate Level",
                                                 "Concentration", "Hups", "Hdws", "Qups", "Qdws", "Vol", "Vol Ups", "Vol Dws", "Branch Vol", "Depth", 
                                                 "Area", "Depth Ups", "Depth Dws", "Area Ups", "Area Dws", "This Gate dH", "This Gate Q Structure", "This Gate Gate Level" };
                                 // Unlike the other cases, this suffix has a space before "|", so
                                 // the target type text ends with a trailing space.
-                                x += PC[Convert.ToInt32(member.LS_param[iii][job])] + " |--TargMode ";
+                                x += targetTypes[Convert.ToInt32(member.LS_param[iii][job])] + " |--TargMode ";
                                 break;
                             case 4: //value
                                 x = "Value: " + UnitConversion(member.LS_param[iii][job], 0) + "|--Value ";
@@ -635,8 +635,8 @@ namespace EvnoMex
                                                         subNodeLocation + "--controlpoint " + iii,
                                                         _equals);
 
-                    // Element 2 of LS_param is the control type, which indexes the calcit table,
-                    // so the case numbers here follow that table's positions.
+                    // Element 2 of LS_param is the control type, which indexes the controlTypes
+                    // table, so the case numbers here follow that table's positions.
                     int type = Convert.ToInt32(member.LS_param[iii][2]);
 
 
@@ -793,8 +793,8 @@ namespace EvnoMex
                     {
                         String[] name = { "None", "Maximum", "Minimum", "Average", "Accumulated", "Difference", "Time derivative", "Previous" };
 
-                        TreeNode type2 = this.make_TreeNode("Operator", subNodeLocation + "--CPOperator " + iii, _equals);
-                        type2.Nodes.Add(this.make_TreeNode("Type: " + name[Convert.ToInt32(member.controlPTD[iii][6])],
+                        TreeNode cpOperator = this.make_TreeNode("Operator", subNodeLocation + "--CPOperator " + iii, _equals);
+                        cpOperator.Nodes.Add(this.make_TreeNode("Type: " + name[Convert.ToInt32(member.controlPTD[iii][6])],
                                                             subNodeLocation + "--CPoperatorType " + iii,
                                                             _equals));
                         //only if operator type is condition dependent... (3 or 4)
@@ -802,27 +802,27 @@ namespace EvnoMex
                         {
                             String[] a = { "All Values", "Values > ", "Values >= ", "Values < ", "Values <= " };
                             if (member.controlPTD[iii][9] == 0)
-                                type2.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.controlPTD[iii][9])],
+                                cpOperator.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.controlPTD[iii][9])],
                                                                         subNodeLocation + "--CPapplyto " + iii,
                                                                         _equals));
 
                             else
-                                type2.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.controlPTD[iii][9])] + UnitConversion(member.controlPTD[iii][10], 0),
+                                cpOperator.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.controlPTD[iii][9])] + UnitConversion(member.controlPTD[iii][10], 0),
                                                                         subNodeLocation + "--CPapplyto " + iii,
                                                                         _equals));
                         }
 
-                        type2.Nodes.Add(this.make_TreeNode("Period Start Time: " + member.controlPTD[iii][7],
+                        cpOperator.Nodes.Add(this.make_TreeNode("Period Start Time: " + member.controlPTD[iii][7],
                                                             "(D1)" + subNodeLocation + "--CPPeriod1 " + iii,
                                                             _equals));
 
                         //only if operator type 7 is no carry over...
                         if (member.controlPTD[iii][6] != 7)
-                            type2.Nodes.Add(this.make_TreeNode("Period End Time: " + member.controlPTD[iii][8],
+                            cpOperator.Nodes.Add(this.make_TreeNode("Period End Time: " + member.controlPTD[iii][8],
                                                                 "(D1)" + subNodeLocation + "--CPPeriod2 " + iii,
                                                                 _equals));
 
-                        CPT.Nodes.Add(type2);
+                        CPT.Nodes.Add(cpOperator);
                     }
 
                     logicalstatement.Nodes.Add(CPT);
@@ -981,7 +981,7 @@ namespace EvnoMex
                     for (int jjj = 0; jjj < member.pidVar[iii].Length; jjj++)
                     {
                         String x = "";
-                        switch (Convert.ToInt32(jjj))
+                        switch (jjj)
                         {
                             case 0:
                                 x = "Proportionality factor: " + member.pidVar[iii][jjj] + "|--K ";
@@ -1020,7 +1020,7 @@ namespace EvnoMex
                     for (int jjj = 0; jjj < member.iter[iii].Length; jjj++)
                     {
                         String x = "";
-                        switch (Convert.ToInt32(jjj))
+                        switch (jjj)
                         {
                             case 0:
                                 x = "Max: " + member.iter[iii][jjj] + "|--max ";
@@ -1076,33 +1076,33 @@ namespace EvnoMex
                                                         subNodeLocation + "--scaling " + iii,
                                                         _equals);
 
-                    int type23 = 0;
+                    int scalingType = 0;
                     String msg2 = "";
                     // Element 0 of scaleD is 0 for none and 1 for internal variable. Any other
                     // value, including negatives, is treated as a time series.
                     if (member.scaleD[iii][0] == 0)
                     {
                         msg2 = "Type of Scaling: None|--ScaleType ";
-                        type23 = 0;
+                        scalingType = 0;
                     }
                     else if (member.scaleD[iii][0] == 1)
                     {
                         msg2 = "Type of Scaling: Internal Variable|--ScaleType ";
-                        type23 = 1;
+                        scalingType = 1;
                     }
                     else
                     {
                         msg2 = "Type of Scaling: Time Series|--ScaleType ";
-                        type23 = 2;
+                        scalingType = 2;
                     }
                     SD.Nodes.Add(make_TreeNode(msg2.Substring(0, msg2.IndexOf("|")),
                                                     subNodeLocation + msg2.Substring(msg2.IndexOf("|") + 1) + iii,
                                                     _equals));
 
-                    if (type23 == 1)
+                    if (scalingType == 1)
                     {
-                        // VarType indexes the ascale table, which has the same contents as PC, so
-                        // it must be 0 to 26.
+                        // VarType indexes the ascale table, which has the same contents as
+                        // targetTypes, so it must be 0 to 26.
                         int VarType = Convert.ToInt32(member.scaleD[iii][1]);
                         String[] ascale = { "H", "dH", "Q", "dQ", "abs(Q)", "Q Structure", "Sum Q", "V", "Gate Level",
                                             "Concentration", "Hups", "Hdws", "Qups", "Qdws", "Vol", "Vol Ups", "Vol Dws", "Branch Vol", "Depth", 
@@ -1172,7 +1172,7 @@ namespace EvnoMex
                                 }
                                 break;
                             case 6:  // sum
-                                TreeNode tarsum = this.make_TreeNode("Scale Summation Rule " + (iii + 1),
+                                TreeNode sclsum = this.make_TreeNode("Scale Summation Rule " + (iii + 1),
                                                                         subNodeLocation + "--sclsum " + iii,
                                                                         _equals);
                                 // This branch reads tarSUM, the target summation data, for its
@@ -1180,15 +1180,15 @@ namespace EvnoMex
                                 // other summation rules.
                                 string[] a = { "All Values", "Values larger than", "Values larger than or equal to", "Values smaller than", "Values smaller than or equal to" };
                                 if (member.tarSUM[iii][0] == 0)
-                                    tarsum.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.tarSUM[iii][0])],
+                                    sclsum.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.tarSUM[iii][0])],
                                                                             subNodeLocation + "--SLapplyto " + iii,
                                                                             _equals));
 
                                 else
-                                    tarsum.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.tarSUM[iii][0])] + UnitConversion(member.tarSUM[iii][1], 0),
+                                    sclsum.Nodes.Add(this.make_TreeNode("Apply to " + a[Convert.ToInt32(member.tarSUM[iii][0])] + UnitConversion(member.tarSUM[iii][1], 0),
                                                                             subNodeLocation + "--SLapplyto " + iii,
                                                                             _equals));
-                                SD.Nodes.Add(tarsum);
+                                SD.Nodes.Add(sclsum);
 
                                 // Unlike the other summation tables, sclSUMD itself is checked for
                                 // null before its first entry is checked.
@@ -1256,7 +1256,7 @@ namespace EvnoMex
                         // built but never added.
                         logicalstatement.Nodes.Add(SD);
                     }
-                    else if (type23 == 2)
+                    else if (scalingType == 2)
                     {
                         //time series....
                             msg2 = "Time Series File: " + member.scaleS[iii][8] + "|--SclTSF ";
