@@ -15,8 +15,7 @@ namespace EvnoMex
 
           double branchChainage = UnitConversion(member.chainage, 0);
 
-          string text2 = member.branchName + ", " + branchChainage;
-          TreeNode pump = make_TreeNode(text2, "(ND)(BS)(T1) | " + prefix + "--" + member.branchName + "##" + member.label + " !" + branchChainage, _equals);
+          TreeNode pump = make_TreeNode(member.branchName + ", " + branchChainage, "(ND)(BS)(T1) | " + prefix + "--" + member.branchName + "##" + member.label + " !" + branchChainage, _equals);
 
           //prefix for the structure members in the tree
           string prefix2 = "| " + member.branchName + "##" + member.label + "--" + Math.Round(branchChainage, _ChainRound);
@@ -95,54 +94,54 @@ namespace EvnoMex
       public TreeNode write_MIKE11_MIKESHELink_to_Tree(TreeNode Parent, MIKE11_MIKESHELinks member,string prefix)
       {
 
-          string text2;
+          string prefix2;
           double chainUp = UnitConversion(member.chainUp, 0);
           double chainDn = UnitConversion(member.chainDn, 0);
 
-          text2 = "|MIKESHELink--" + member.branchName + Math.Round(chainUp, _ChainRound) + " / " + Math.Round(chainDn, _ChainRound);
+          prefix2 = "|MIKESHELink--" + member.branchName + Math.Round(chainUp, _ChainRound) + " / " + Math.Round(chainDn, _ChainRound);
           string text = member.branchName + " (" + chainUp + " / " + chainDn + ")";
 
           TreeNode MIKESHE = make_TreeNode(text, "(ND2)(BS)(T2)" + "|MIKESHELink--" + prefix + member.branchName + " !" + chainUp +"/"+ chainDn, _equals);
 
-          MIKESHE.Nodes.Add(make_TreeNode("Upstream Chainage: " + UnitConversion(member.chainUp, 0), "(D1)" + text2 + "--Upstream Chainage", _equals));
-          MIKESHE.Nodes.Add(make_TreeNode("Downstream Chainage: " + UnitConversion(member.chainDn, 0), "(D1)" + text2 + "--Downstream Chainage", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Upstream Chainage: " + UnitConversion(member.chainUp, 0), "(D1)" + prefix2 + "--Upstream Chainage", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Downstream Chainage: " + UnitConversion(member.chainDn, 0), "(D1)" + prefix2 + "--Downstream Chainage", _equals));
 
-          string text3;
-          text3 =member.Conductance.ToString();
+          string conductance;
+          conductance =member.Conductance.ToString();
           // Codes other than 0, 1 and 2 are shown as the raw number.
-          switch (text3)
+          switch (conductance)
           {
               case "0":
-                  text3 = "Aquifer Only";
+                  conductance = "Aquifer Only";
                   break;
               case "1":
-                  text3 = "Aquifer + Bed";
+                  conductance = "Aquifer + Bed";
                   break;
               case "2":
-                  text3 = "River Bed Only";
+                  conductance = "River Bed Only";
                   break;
           }
-          MIKESHE.Nodes.Add(make_TreeNode("Conductance: " + text3, text2 + "--Conductance", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Conductance: " + conductance, prefix2 + "--Conductance", _equals));
 
-          MIKESHE.Nodes.Add(make_TreeNode("Leakage Coefficient: " + member.leakageCoef, "(D1)" + text2 + "--Leakage Coefficient", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Leakage Coefficient: " + member.leakageCoef, "(D1)" + prefix2 + "--Leakage Coefficient", _equals));
 
           // -99999 marks flood data that was never filled, so those three rows are left out.
           if (!member.floodCode.Equals(-99999))
           {//optional fill only if filled in MIKESHE creator
-              MIKESHE.Nodes.Add(make_TreeNode("Flood Code: " + member.floodCode, text2 + "--Flood Code", _equals));
-              MIKESHE.Nodes.Add(make_TreeNode("Bed Topography: " + (member.bedTopo ? "Use Grid Data" : "Use Cross Section"), text2 + "--Bed Topography", _equals));
-              MIKESHE.Nodes.Add(make_TreeNode("Bed Leakage: " + (member.bedLeak ? "Use River Data" : "Use Grid Data"), text2 + "--Bed Leakage", _equals));
+              MIKESHE.Nodes.Add(make_TreeNode("Flood Code: " + member.floodCode, prefix2 + "--Flood Code", _equals));
+              MIKESHE.Nodes.Add(make_TreeNode("Bed Topography: " + (member.bedTopo ? "Use Grid Data" : "Use Cross Section"), prefix2 + "--Bed Topography", _equals));
+              MIKESHE.Nodes.Add(make_TreeNode("Bed Leakage: " + (member.bedLeak ? "Use River Data" : "Use Grid Data"), prefix2 + "--Bed Leakage", _equals));
           }
 
-          MIKESHE.Nodes.Add(make_TreeNode("Weir Coefficient: " + member.weirCoef, "(D1)" + text2 + "--WeirCoeff", _equals));
-          MIKESHE.Nodes.Add(make_TreeNode("Head Exponent: " + member.headExpo, "(D1)" + text2 + "--HeadExpo", _equals));
-          MIKESHE.Nodes.Add(make_TreeNode("Min US. Height above bank: " + UnitConversion(member.minUpstreamHeight, 0), "(D1)" + text2 + "--minUpHigh", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Weir Coefficient: " + member.weirCoef, "(D1)" + prefix2 + "--WeirCoeff", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Head Exponent: " + member.headExpo, "(D1)" + prefix2 + "--HeadExpo", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Min US. Height above bank: " + UnitConversion(member.minUpstreamHeight, 0), "(D1)" + prefix2 + "--minUpHigh", _equals));
 
           // The minimum flow area row appears only when overbank spillage is enabled.
           if (member.okoverbankSpillage)
-              MIKESHE.Nodes.Add(make_TreeNode("Min Flow Area for overbank Spillage: " + UnitConversion(member.minflowArea, 1), "(D1)" + text2 + "--MinFlow", _equals));
+              MIKESHE.Nodes.Add(make_TreeNode("Min Flow Area for overbank Spillage: " + UnitConversion(member.minflowArea, 1), "(D1)" + prefix2 + "--MinFlow", _equals));
 
-          MIKESHE.Nodes.Add(make_TreeNode("Linear Reservoir Exchange: " + (member.linResvExch ? "Losing Reach" : "Gaining Reach"), text2 + "--LinResvEx", _equals));
+          MIKESHE.Nodes.Add(make_TreeNode("Linear Reservoir Exchange: " + (member.linResvExch ? "Losing Reach" : "Gaining Reach"), prefix2 + "--LinResvEx", _equals));
 
           Parent.Nodes.Add(MIKESHE);
 
@@ -174,13 +173,13 @@ namespace EvnoMex
                   // Data codes outside 0 to 2 leave the column blank.
                   switch (data)
                   {
-                      case (byte)0:
+                      case 0:
                           dataType = "-";
                           break;
-                      case (byte)1:
+                      case 1:
                           dataType = "X-sec";
                           break;
-                      case (byte)2:
+                      case 2:
                           dataType = "Structure";
                           break;
                   }
@@ -318,8 +317,8 @@ namespace EvnoMex
 
              // The key runs from "|" up to the last "!", and the chainage follows that "!"; e.g.
              // "(ND)(BS)(T1) | p--B1##L1 !250" gives key "| p--B1##L1 " and chainage 250.
-             double targetcham = Convert.ToDouble(node.Name.Substring(node.Name.LastIndexOf("!") + 1));
-             double currentcham = Convert.ToDouble(target.Substring(target.LastIndexOf("!") + 1));
+             double currentcham = Convert.ToDouble(node.Name.Substring(node.Name.LastIndexOf("!") + 1));
+             double targetcham = Convert.ToDouble(target.Substring(target.LastIndexOf("!") + 1));
 
              string currentfile = node.Name.Substring(node.Name.IndexOf("|"), node.Name.LastIndexOf("!") - node.Name.IndexOf("|"));
              string targetfile = target.Substring(target.IndexOf("|"), target.LastIndexOf("!") - target.IndexOf("|"));
@@ -361,10 +360,10 @@ namespace EvnoMex
              }
          }
          else if (node.Name.Contains("(NCS)") && target.Contains("(NCS)"))
-         {//cross section in network
+         {//control structure in network
 
-             double targetcham = Convert.ToDouble(node.Name.Substring(node.Name.LastIndexOf("!") + 1));
-             double currentcham = Convert.ToDouble(target.Substring(target.LastIndexOf("!") + 1));
+             double currentcham = Convert.ToDouble(node.Name.Substring(node.Name.LastIndexOf("!") + 1));
+             double targetcham = Convert.ToDouble(target.Substring(target.LastIndexOf("!") + 1));
 
              string currentfile = node.Name.Substring(node.Name.IndexOf("|"), node.Name.LastIndexOf("!") - node.Name.IndexOf("|"));
              string targetfile = target.Substring(target.IndexOf("|"), target.LastIndexOf("!") - target.IndexOf("|"));
@@ -375,59 +374,59 @@ namespace EvnoMex
              }
              else
              {
-                 // Cross-section keys are laid out as branch, then "##" label, then "%%" path; the
-                 // label is the text between "##" and "%%".
+                 // Control structure keys are laid out as branch, then "##" label, then "%%"
+                 // structure type; the label is the text between "##" and "%%".
                  string currentlabel = currentfile.Substring(currentfile.IndexOf("##"), currentfile.IndexOf("%%") - currentfile.IndexOf("##"));
                  string targetlabel = targetfile.Substring(targetfile.IndexOf("##"), targetfile.IndexOf("%%") - targetfile.IndexOf("##"));
-                 string currentpath = currentfile.Substring(currentfile.IndexOf("%%"));
-                 string targetpath = targetfile.Substring(targetfile.IndexOf("%%"));
+                 string currentStructType = currentfile.Substring(currentfile.IndexOf("%%"));
+                 string targetStructType = targetfile.Substring(targetfile.IndexOf("%%"));
                  currentfile = currentfile.Substring(0, currentfile.IndexOf("##"));
                  targetfile = targetfile.Substring(0, targetfile.IndexOf("##"));
 
                  // The order of these checks sets precedence: full match gives "(EX)", two of
-                 // path, label and chainage give "(EX2)", weaker agreement gives "(EX3)". Each
-                 // only applies when the target asks for "(EX)" or "(EX2)" and neither node is
-                 // already tied to an exception.
+                 // structure type, label and chainage give "(EX2)", weaker agreement gives
+                 // "(EX3)". Each only applies when the target asks for "(EX)" or "(EX2)" and
+                 // neither node is already tied to an exception.
                  if (currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && currentlabel.Equals(targetlabel, StringComparison.InvariantCultureIgnoreCase)
                      && Math.Abs(targetcham - currentcham) <= _ChainTolerance && target.Contains("(EX)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
-                 {//path chainage and label all match
+                 {//branch, chainage and label all match
                      node.Name = "(EX)" + node.Name;
                      return node;
                  }
-                 else if (currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && Math.Abs(targetcham - currentcham) <= _ChainTolerance && currentpath.Equals(targetpath, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
-                 {// path and chainage match
+                 else if (currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && Math.Abs(targetcham - currentcham) <= _ChainTolerance && currentStructType.Equals(targetStructType, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
+                 {// structure type and chainage match
                      node.Name = "(EX2)"+node.Name;
                      return node;
                  }
                  else if(currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && currentlabel.Equals(targetlabel, StringComparison.InvariantCultureIgnoreCase)
-                     && currentpath.Equals(targetpath, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
-                 {//path and label match
+                     && currentStructType.Equals(targetStructType, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
+                 {//structure type and label match
                      node.Name = "(EX2)"+node.Name;
                      return node;
                  }
                  else if(currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && Math.Abs(targetcham - currentcham) <= _ChainTolerance && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
-                 {//path and chainage match but not label
+                 {//chainage matches but not label
                      node.Name = "(EX3)"+node.Name;
                      return node;
                  }
                  else if (currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && currentlabel.Equals(targetlabel, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
-                 {//path and label but not chainage
+                 {//label matches but not chainage
                      node.Name = "(EX3)" + node.Name;
                      return node;
                  }
-                 else if (currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && currentpath.Equals(targetpath, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
-                 {//path but not label or chainage
+                 else if (currentfile.Equals(targetfile, StringComparison.InvariantCultureIgnoreCase) && currentStructType.Equals(targetStructType, StringComparison.InvariantCultureIgnoreCase) && target.Contains("(EX2)") && !target.Contains("(EX:") && !node.Name.Contains("(EX:") && !node.Name.Contains("(*)") && !node.Name.Contains("(M)"))
+                 {//structure type matches but not label or chainage
                      node.Name = "(EX3)" + node.Name;
                      return node;
                  }
              }
          }
          else if (node.Name.Contains("(NP)") && target.Contains("(NP)"))
-         {//gridpoint node
-             // Grid point names use the first "!" and a key of the form "| branch(start/stop)";
+         {//branch point node
+             // Branch point names use the first "!" and a key of the form "| branch(start/stop)";
              // e.g. "| B1(0/1000)" gives branch "| B1", start 0 and stop 1000.
-             double targetcham = Convert.ToDouble(node.Name.Substring(node.Name.IndexOf("!") + 1));
-             double currentcham = Convert.ToDouble(target.Substring(target.IndexOf("!") + 1));
+             double currentcham = Convert.ToDouble(node.Name.Substring(node.Name.IndexOf("!") + 1));
+             double targetcham = Convert.ToDouble(target.Substring(target.IndexOf("!") + 1));
              string currentfile = node.Name.Substring(node.Name.IndexOf("|"), node.Name.IndexOf("!") - node.Name.IndexOf("|"));
              string targetfile = target.Substring(target.IndexOf("|"), target.IndexOf("!") - target.IndexOf("|"));
 
@@ -440,12 +439,12 @@ namespace EvnoMex
              double currentStop = Convert.ToDouble(currentfile.Substring(currentfile.IndexOf("/") + 1, currentfile.LastIndexOf(")") - currentfile.IndexOf("/") - 1));
              double targetStop = Convert.ToDouble(targetfile.Substring(targetfile.IndexOf("/") + 1, targetfile.LastIndexOf(")") - targetfile.IndexOf("/") - 1));
 
-             // All of chainage, start and stop must agree within tolerance, which pairs grid
+             // All of chainage, start and stop must agree within tolerance, which pairs branch
              // points on branches covering the same stretch even when their point counts differ.
              if (currentBranch.Equals(targetBranch, StringComparison.InvariantCultureIgnoreCase) && Math.Abs(targetcham - currentcham) <= _ChainTolerance && Math.Abs(targetStart - currentStart) <= _ChainTolerance && Math.Abs(targetStop - currentStop) <= _ChainTolerance)
              {
                  return node;
-             }//checks to see if the gripoints have the same length and if they cover the same area helps with matching gridpoints where the number of gridpoints doesn't match
+             }//checks that the branches have the same length, which helps with matching points where the number of points doesn't match
          }
          else if (node.Name.Contains("(ND2)") && target.Contains("(ND2)"))
          {//MIKESHE link
@@ -488,11 +487,11 @@ namespace EvnoMex
              }
          }
          else if (node.Name.Contains("(ND3)") && target.Contains("(ND3)"))
-         {//MIKESHE node
+         {//culvert Q/h and hydraulic parameter rows
 
              // This family is compared against _ParamTolerance rather than _ChainTolerance.
-             double targetcham = Convert.ToDouble(node.Name.Substring(node.Name.IndexOf("!") + 1));
-             double currentcham = Convert.ToDouble(target.Substring(target.IndexOf("!") + 1));
+             double currentcham = Convert.ToDouble(node.Name.Substring(node.Name.IndexOf("!") + 1));
+             double targetcham = Convert.ToDouble(target.Substring(target.IndexOf("!") + 1));
 
              string currentfile = node.Name.Substring(node.Name.IndexOf("|"), node.Name.IndexOf("!") - node.Name.IndexOf("|"));
              string targetfile = target.Substring(target.IndexOf("|"), target.IndexOf("!") - target.IndexOf("|"));
