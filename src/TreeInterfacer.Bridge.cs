@@ -166,14 +166,14 @@ namespace EvnoMex
                 {
                     if (member.okAsymmOpen)
                     {
-                        FSHW(WW, "Left ", lfPrefix, member.geoFHW_LeftOpeningNb, member.geoFHW_LeftEmbSlope1,
+                        WaterwayOpening(WW, "Left ", lfPrefix, member.geoFHW_LeftOpeningNb, member.geoFHW_LeftEmbSlope1,
                             member.geoFHW_LeftWaterLength, member.geoFHW_LeftAtLevel);
-                        FSHW(WW, "Right ", lfPrefix, member.geoFHW_RightOpeningNb, member.geoFHW_RightEmbSlope1,
+                        WaterwayOpening(WW, "Right ", lfPrefix, member.geoFHW_RightOpeningNb, member.geoFHW_RightEmbSlope1,
                             member.geoFHW_RightWaterLength, member.geoFHW_RightAtLevel);
                     }
                     else
                     {
-                        FSHW(WW, "", lfPrefix, member.geoFHW_OneOpeningNb, member.geoFHW_OneEmbSlope1,
+                        WaterwayOpening(WW, "", lfPrefix, member.geoFHW_OneOpeningNb, member.geoFHW_OneEmbSlope1,
                             member.geoFHW_OneWaterLength, member.geoFHW_OneAtLevel);
                     }
                 }

@@ -212,7 +212,7 @@ namespace EvnoMex
             }
         }
 
-        private void FSHW(TreeNode parent, string prefix, string designation, double OpeningNb, double EmbSlope1, double WaterLength, double AtLevel)
+        private void WaterwayOpening(TreeNode parent, string prefix, string designation, double OpeningNb, double EmbSlope1, double WaterLength, double AtLevel)
         {
             // OpeningNb 0-3 is shown as I-IV; other values are shown as their number text.
             string openingType = OpeningNb.ToString();
@@ -303,7 +303,7 @@ namespace EvnoMex
             string ys = null;
             if (type > 1)
                 ys = tableSA[index][1][1];
-            TreeNode tableNode = make_TreeNode(tableSA[index][2][1] + " (Table)", designation + "--" + tableNum.ToString(), _equals);
+            TreeNode tableNode = make_TreeNode(tableSA[index][2][1] + " (Table)", designation + "--" + tableNum, _equals);
             string value1 = tableSA[index][2][0];
             if (type == 1)
             {

@@ -80,7 +80,7 @@ public TreeNode write_MIKE11_Weir_to_Tree( TreeNode Parent, MIKE11_Weir member, 
     HLF_2_Tree(nParent, member.headLossFactors, memberName); 
 
       
-    nParent.Nodes.Add(make_TreeNode(member.geometryType == (sbyte)0 ? 
+    nParent.Nodes.Add(make_TreeNode(member.geometryType == 0 ? 
                                     "Geometry Type: Level-width" : 
                                     "Geometry Type: Cross Section DB",
                                     memberName + "--Geometry Type",_equals));
@@ -208,7 +208,7 @@ public TreeNode write_MIKE11_Weir_to_Tree( TreeNode Parent, MIKE11_Weir member, 
     sof.Nodes.Add(make_TreeNode("Delta: " + member.weirFormula3Param[11],
                                "(D1)" + memberName + "--WF3P11--",_equals));
 
-    sof.Nodes.Add(make_TreeNode("r: " + member.weirFormula3Param[12].ToString(),
+    sof.Nodes.Add(make_TreeNode("r: " + member.weirFormula3Param[12],
                                "(D1)" + memberName + "--WF3P12--",_equals));
 
     sof.Nodes.Add(make_TreeNode("(nh/hu)s: " + member.weirFormula3Param[13],
@@ -224,7 +224,7 @@ public TreeNode write_MIKE11_Weir_to_Tree( TreeNode Parent, MIKE11_Weir member, 
   }
 
   //Add the resavoir node
-  if(member.structureType == (byte)2){
+  if(member.structureType == 2){
     TreeNode res = ReservoirNode(memberName,
                                member.storageType,
                                member.applyXY,
@@ -236,7 +236,7 @@ public TreeNode write_MIKE11_Weir_to_Tree( TreeNode Parent, MIKE11_Weir member, 
   }
   
   //Write resulting QH table
-  if(member.type == (sbyte)0 || member.type == (sbyte)1){
+  if(member.type == 0 || member.type == 1){
     
     TreeNode qhTab = make_TreeNode("Q/h Table", memberName + "--QhTable",_equals);
     
@@ -305,7 +305,7 @@ Math.Round(UnitConversion(member.chainage),_ChainRound);
 nParent.Nodes.Add(make_TreeNode("Label: " + member.label, 
                                 memberName + "--Label",_equals));
 
-nParent.Nodes.Add(make_TreeNode("Topo ID: " + member.topoId.ToString(),
+nParent.Nodes.Add(make_TreeNode("Topo ID: " + member.topoId,
                                "(DT)" + memberName + "--TopoID",_equals));
 
   
@@ -357,7 +357,7 @@ string valveType = member.valve.ToString();
                                  memberName + "--Valve Type",_equals));
 
   // Any sectionType other than 0 is shown as Open.
-  nParent.Nodes.Add(make_TreeNode((member.sectionType == (sbyte)0) ?
+  nParent.Nodes.Add(make_TreeNode((member.sectionType == 0) ?
                            "Section Type: Closed" : "Section Type: Open",
                                 memberName + "--Section Type",_equals));
 
@@ -436,7 +436,7 @@ gtn.Text = "Geometry Type: " + gt;
              memberName); 
 
     //Add the resavoir node
-  if(member.structureType == (byte)2){
+  if(member.structureType == 2){
     TreeNode res = ReservoirNode(memberName,
                                member.storageType,
                                member.applyXY,

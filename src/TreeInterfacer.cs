@@ -169,7 +169,7 @@ namespace EvnoMex
                         // A structure whose branch is not in brA, or whose branch was skipped by
                         // the free limit, gets a placeholder branch in the missing colour. That
                         // way the structure still has a parent to compare against.
-                        StructFather = generate_mising_Branch(branches, we.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, we.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -202,7 +202,7 @@ namespace EvnoMex
                     StructFather = findBranch(branches, "(Branch) " + cv.branchName, cv.chainage);
                     if (StructFather == null)
                     {
-                        StructFather = generate_mising_Branch(branches, cv.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, cv.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -229,7 +229,7 @@ namespace EvnoMex
                     StructFather = findBranch(branches, "(Branch) " + bg.branchName, bg.chainage);
                     if (StructFather == null)
                     {
-                        StructFather = generate_mising_Branch(branches, bg.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, bg.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -256,7 +256,7 @@ namespace EvnoMex
                     StructFather = findBranch(branches, "(Branch) " + cs.branchName, cs.chainage);
                     if (StructFather == null)
                     {
-                        StructFather = generate_mising_Branch(branches, cs.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, cs.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -286,7 +286,7 @@ namespace EvnoMex
                     StructFather = findBranch(branches, "(Branch) " + pm.branchName, pm.chainage);
                     if (StructFather == null)
                     {
-                        StructFather = generate_mising_Branch(branches, pm.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, pm.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -315,7 +315,7 @@ namespace EvnoMex
                     StructFather = findBranch(branches, "(Branch) " + msl.branchName, msl.chainUp, msl.chainDn);
                     if (StructFather == null)
                     {
-                        StructFather = generate_mising_Branch(branches, msl.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, msl.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -344,7 +344,7 @@ namespace EvnoMex
                     StructFather = findBranch(branches, "(Branch) " + grd.branchName, grd.PChainage[0], grd.PChainage[grd.PChainage.Length - 1]);
                     if (StructFather == null)
                     {
-                        StructFather = generate_mising_Branch(branches, grd.branchName, _missing);
+                        StructFather = generate_missing_Branch(branches, grd.branchName, _missing);
                         branches.Nodes.Add(StructFather);
                     }
 
@@ -516,7 +516,7 @@ namespace EvnoMex
             // the unrounded values after "!".
             string prefix2 = "| " + member.Name + Math.Round(chainup, _ChainRound) + "/" + Math.Round(chaindn, _ChainRound);
             // The parent key carries the caller's prefix, "(Branch) " in the branch view and empty
-            // in the network view. findBranch and generate_mising_Branch must use the same "|" +
+            // in the network view. findBranch and generate_missing_Branch must use the same "|" +
             // prefix + name + "!" shape for a branch to be found or replaced.
             TreeNode par = make_TreeNode(member.Name + " (" + chainup + " / " + chaindn + ")", "(ND2)(BS)(T2)|" + prefix + member.Name + "!" + chainup + "/" + chaindn, _equals);
 
@@ -553,7 +553,7 @@ namespace EvnoMex
 
             par.Nodes.Add(make_TreeNode("Type: " + check, prefix2 + "--Type", _equals));
             // The connection rows are added only when a connection exists, so a branch may have
-            // fewer children than the placeholder built by generate_mising_Branch.
+            // fewer children than the placeholder built by generate_missing_Branch.
             if (member.OkConnUp)
             {
                 par.Nodes.Add(make_TreeNode("Upstream Connection Branch: " + member.BranchNameConnUp, prefix2 + "--Prev Branch Name", _equals));
@@ -573,7 +573,7 @@ namespace EvnoMex
             return par;
         }
         //creates an empty branch 
-        public TreeNode generate_mising_Branch(TreeNode Parent, string name, Color tint)
+        public TreeNode generate_missing_Branch(TreeNode Parent, string name, Color tint)
         {
             // The key matches the "|(Branch) " + name + "!" form produced by
             // write_MIKE11_Branch_to_Tree with the "(Branch) " prefix. The chainage part after "!"
