@@ -82,7 +82,7 @@ namespace EvnoMex
                     str = "Energy Equation";
                     break;
             }
-            topTree.Nodes.Add(make_TreeNode("Type: " + (str),
+            topTree.Nodes.Add(make_TreeNode("Type: " + str,
                     lfPrefix + "--Type", _equals));
 
             // Types 2 and 5 get no "Options:" node at all. For every other type, the node is added

@@ -107,7 +107,7 @@ namespace EvnoMex
         {
             return _potentialsScores;
         }
-        //true view drawing function
+        //view by branch
 
         public void viewbyBrTreeDraw(MyTreeView treeV, MIKE11_NWK_file _NWKF)
         {
@@ -368,7 +368,7 @@ namespace EvnoMex
         }
 
 
-        //old view function
+        //view in the MIKE 11 layout
         public void viewbyM11TreeDraw(MyTreeView treeV, MIKE11_NWK_file _NWKF)
         {
             treeV.BeginUpdate();
@@ -400,9 +400,9 @@ namespace EvnoMex
                         }
                         // Here all points share one parent with an empty prefix, so keys differ
                         // only by the branch name and chainage in source1.
-                        TreeNode[] tst = write_MIKE11_Points_to_Tree(pts, br.Name + "(" + chainup + "/" + chaindn + ")", br.Name + "(" + Math.Round(chainup, _ChainRound) + "/" + Math.Round(chaindn, _ChainRound) + ")",
+                        TreeNode[] points = write_MIKE11_Points_to_Tree(pts, br.Name + "(" + chainup + "/" + chaindn + ")", br.Name + "(" + Math.Round(chainup, _ChainRound) + "/" + Math.Round(chaindn, _ChainRound) + ")",
                                             br.PI, br.Px, br.Py, br.PokUserDefined, br.PChainage, "");
-                        pointCount += tst.Length;
+                        pointCount += points.Length;
                     }
                     counter++;
                 }
@@ -501,7 +501,7 @@ namespace EvnoMex
             treeV.EndUpdate();
         }
         /// <summary>
-        /// the following are supportive functions used in the two main view functions func
+        /// the following are supportive functions used in the two main view functions
         /// </summary>
         //manages how the information is written in a tree view form for each branch
         public TreeNode write_MIKE11_Branch_to_Tree(TreeNode Parent, MIKE11_Branch member, string prefix)
